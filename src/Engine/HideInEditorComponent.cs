@@ -1,0 +1,15 @@
+namespace Game.Engine
+{
+    using System;
+    using UnityEngine;
+    
+    [Serializable]
+    public sealed class HideInEditorComponent : MonoBehaviour
+    {
+        [SerializeField] private GameObject[] hideGameObjects;
+        
+        void Awake()
+        {
+        }
+    }
+}
