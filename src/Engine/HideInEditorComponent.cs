@@ -10,6 +10,11 @@ namespace Game.Engine
         
         void Awake()
         {
+            if (!Application.isEditor) return;
+            foreach (var go in hideGameObjects)
+            {
+                if (go) go.SetActive(false);
+            }
         }
     }
 }

@@ -114,9 +114,7 @@ namespace Game.Content.Scripts
                 
                 if (debugComponent.debugEnabled)
                 {
-                    // The debug line ends at the scaled direction taken as a world position, not
-                    // offset from the owner.
-                    Debug.DrawLine(owner.transform.position, direction * pushForce, debugComponent.debugColor, debugComponent.debugLongDuration);
+                    Debug.DrawLine(owner.transform.position, owner.transform.position + direction * pushForce, debugComponent.debugColor, debugComponent.debugLongDuration);
                 }
             
                 _rigidbody.AddForce(direction * pushForce, ForceMode.Impulse);

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using Game.Content;
+using Game.Engine;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Each test starts on a cleared scene and reads what the engine wrote to standard output.
+    /// Objects are built as a scene would: fields set on an inactive object, then activated.
+    /// </summary>
+    public abstract class SceneTest : IDisposable
+    {
+        protected const int InteractLayer = 8;
+
+        private readonly TextWriter _console = Console.Out;
+        private readonly StringWriter _output = new();
+
+        protected SceneTest()
+        {
+            EngineHost.Reset();
+            Console.SetOut(_output);
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(_console);
+            EngineHost.Reset();
+        }
+
+        protected string Output => _output.ToString();
+
+        protected static GameObject Create(string name, GameObject parent = null, bool active = true)
+        {
+            var go = new GameObject(name);
+            go.SetActive(active);
+            if (parent != null) go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        protected static T Add<T>(GameObject go, params (string path, object value)[] fields) where T : Component
+        {
+            var component = go.AddComponent<T>();
+            foreach (var (path, value) in fields) EngineHost.Set(component, path, value);
+            return component;
+        }
+
+        /// <summary>
+        /// A character wired as the scene wires it: core on its own transform, interaction on
+        /// InteractLayer, an Animator with its dispatcher on a child. Left inactive when asked.
+        /// </summary>
+        protected static Character Character(string name = "player", bool activate = true, GameObject parent = null)
+        {
+            var go = Create(name, parent, false);
+            var model = Create("model", go);
+            var character = Add<Character>(go,
+                ("core.moveRotateTransform.transformComponent.transform", go.transform),
+                ("core.interactComponent.interactLayerMask", (LayerMask)(1 << InteractLayer)),
+                ("anim.animator", model.AddComponent<Animator>()),
+                ("anim.dispatcher", model.AddComponent<AnimatorDispatcher>()));
+            go.SetActive(activate);
+            return character;
+        }
+
+        protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
+            Xunit.Assert.True((expected - actual).magnitude <= tolerance, $"expected {expected}, got {actual}");
+    }
+}
