@@ -33,30 +33,15 @@ namespace Game.Tests
 
         protected string Output => _output.ToString();
 
-        protected static GameObject Create(string name, GameObject parent = null, bool active = true)
-        {
-            var go = new GameObject(name);
-            go.SetActive(active);
-            if (parent != null) go.transform.SetParent(parent.transform, false);
-            return go;
-        }
-
-        protected static T Add<T>(GameObject go, params (string path, object value)[] fields) where T : Component
-        {
-            var component = go.AddComponent<T>();
-            foreach (var (path, value) in fields) EngineHost.Set(component, path, value);
-            return component;
-        }
-
         /// <summary>
         /// A character wired as the scene wires it: core on its own transform, interaction on
         /// InteractLayer, an Animator with its dispatcher on a child. Left inactive when asked.
         /// </summary>
         protected static Character Character(string name = "player", bool activate = true, GameObject parent = null)
         {
-            var go = Create(name, parent, false);
-            var model = Create("model", go);
-            var character = Add<Character>(go,
+            var go = EngineHost.Create(name, parent?.transform, false);
+            var model = EngineHost.Create("model", go.transform);
+            var character = EngineHost.Add<Character>(go,
                 ("core.moveRotateTransform.transformComponent.transform", go.transform),
                 ("core.interactComponent.interactLayerMask", (LayerMask)(1 << InteractLayer)),
                 ("anim.animator", model.AddComponent<Animator>()),

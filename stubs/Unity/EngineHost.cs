@@ -75,6 +75,36 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// A new object, under parent with its local pose kept; a scene sets fields on an inactive one.
+        /// </summary>
+        public static GameObject Create(string name, Transform parent = null, bool active = true)
+        {
+            var go = new GameObject(name);
+            go.SetActive(active);
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        /// <summary>
+        /// Adds a component whose serialized fields are set by path before it wakes, as a scene's are.
+        /// </summary>
+        public static T Add<T>(GameObject go, params (string path, object value)[] fields) where T : Component
+        {
+            var active = go.activeSelf;
+            go.activeSelf = false;
+            var component = go.AddComponent<T>();
+            foreach (var (path, value) in fields) Set(component, path, value);
+            go.activeSelf = active;
+            Sync(go);
+            return component;
+        }
+
+        /// <summary>
+        /// The components of that type on active objects.
+        /// </summary>
+        public static T[] FindAll<T>() => Active<T>().ToArray();
+
+        /// <summary>
         /// Sets a serialized field, private or nested ("core.interactComponent.interactMaxDistance").
         /// </summary>
         public static void Set(object target, string path, object value) => SetPath(target, path.Split('.'), 0, value);
@@ -118,7 +148,7 @@ namespace UnityEngine
 
             if (index == names.Length - 1)
             {
-                field.SetValue(target, value);
+                field.SetValue(target, field.FieldType.IsEnum && value is int number ? Enum.ToObject(field.FieldType, number) : value);
                 return;
             }
             var child = field.GetValue(target);
