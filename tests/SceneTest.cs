@@ -37,7 +37,8 @@ namespace Game.Tests
         /// A character wired as the scene wires it: core on its own transform, interaction on
         /// InteractLayer, an Animator with its dispatcher on a child. Left inactive when asked.
         /// </summary>
-        protected static Character Character(string name = "player", bool activate = true, GameObject parent = null)
+        protected static Character Character(string name = "player", bool activate = true, GameObject parent = null,
+            params (string, object)[] fields)
         {
             var go = EngineHost.Create(name, parent?.transform, false);
             var model = EngineHost.Create("model", go.transform);
@@ -46,6 +47,7 @@ namespace Game.Tests
                 ("core.interactComponent.interactLayerMask", (LayerMask)(1 << InteractLayer)),
                 ("anim.animator", model.AddComponent<Animator>()),
                 ("anim.dispatcher", model.AddComponent<AnimatorDispatcher>()));
+            foreach (var (path, value) in fields) EngineHost.Set(character, path, value);
             go.SetActive(activate);
             return character;
         }
