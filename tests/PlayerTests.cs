@@ -38,13 +38,6 @@ namespace Game.Tests
             return EngineHost.Add<TableInteract>(table, fields);
         }
 
-        private static EmptyUnityEvent Counted(List<string> log, string entry)
-        {
-            var unityEvent = new EmptyUnityEvent();
-            unityEvent.AddListener(_ => log.Add(entry));
-            return unityEvent;
-        }
-
         private static IngredientPickupItemObject Ingredient(PickupComponent holder, string name = "tomato")
         {
             var data = ScriptableObject.CreateInstance<IngredientPickupItemSo>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Game.Content;
 using Game.Engine;
@@ -50,6 +51,16 @@ namespace Game.Tests
             foreach (var (path, value) in fields) EngineHost.Set(character, path, value);
             go.SetActive(activate);
             return character;
+        }
+
+        /// <summary>
+        /// An inspector event that writes the entry to the log each time it fires.
+        /// </summary>
+        protected static EmptyUnityEvent Counted(List<string> log, string entry)
+        {
+            var unityEvent = new EmptyUnityEvent();
+            unityEvent.AddListener(_ => log.Add(entry));
+            return unityEvent;
         }
 
         protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
