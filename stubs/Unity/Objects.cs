@@ -222,9 +222,6 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-
         public Vector3 position
         {
             get => _parent == null ? localPosition : _parent.position + _parent.rotation * localPosition;
