@@ -16,7 +16,7 @@ namespace UnityEngine
         /// <summary>
         /// The first enabled camera of an active object tagged MainCamera.
         /// </summary>
-        public static Camera main => EngineHost.Active<Camera>().FirstOrDefault(camera => camera.isEnabled && camera.tag == "MainCamera");
+        public static Camera main => EngineHost.FindAll<Camera>().FirstOrDefault(camera => camera.isEnabled && camera.tag == "MainCamera");
 
         /// <summary>
         /// A perspective ray from the camera through a pixel (origin bottom left).

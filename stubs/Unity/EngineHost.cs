@@ -100,9 +100,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The components of that type on active objects.
+        /// A snapshot of the components of that type on active objects.
         /// </summary>
-        public static T[] FindAll<T>() => Active<T>().ToArray();
+        public static T[] FindAll<T>() =>
+            objects.ToArray().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>().ToArray()).ToArray();
 
         /// <summary>
         /// Sets a serialized field, private or nested ("core.interactComponent.interactMaxDistance").
@@ -165,9 +166,6 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<T> Active<T>() =>
-            objects.ToArray().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>());
-
         /// <summary>
         /// Brings every script under root in line with its object's state: Awake when first active,
         /// then OnEnable or OnDisable when its enabled-and-active state changes.
@@ -222,13 +220,17 @@ namespace UnityEngine
             }
         }
 
-        private static IEnumerable<MonoBehaviour> Running() =>
-            Active<MonoBehaviour>().Where(behaviour => behaviour.isEnabled && !behaviour.destroyed);
+        /// <summary>
+        /// Whether the script is enabled on an active object now; earlier scripts may have changed that.
+        /// </summary>
+        private static bool Running(MonoBehaviour behaviour) =>
+            behaviour.isEnabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy;
 
         private static void RunStarts()
         {
-            foreach (var behaviour in Running().Where(behaviour => !behaviour.started))
+            foreach (var behaviour in FindAll<MonoBehaviour>())
             {
+                if (behaviour.started || !Running(behaviour)) continue;
                 behaviour.started = true;
                 Send(behaviour, "Start");
             }
@@ -236,12 +238,9 @@ namespace UnityEngine
 
         private static void CallAll(string message)
         {
-            foreach (var behaviour in Running())
+            foreach (var behaviour in FindAll<MonoBehaviour>())
             {
-                if (behaviour.started && behaviour.isEnabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
-                {
-                    Send(behaviour, message);
-                }
+                if (behaviour.started && Running(behaviour)) Send(behaviour, message);
             }
         }
 

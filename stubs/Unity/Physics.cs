@@ -57,7 +57,7 @@ namespace UnityEngine
             direction = direction.normalized;
             if (direction == Vector3.zero) return false;
 
-            foreach (var collider in EngineHost.Active<Collider>())
+            foreach (var collider in EngineHost.FindAll<Collider>())
             {
                 if (!collider.enabled || (layerMask & (1 << collider.gameObject.layer)) == 0) continue;
                 if (collider.Intersect(origin, direction, out var distance, out var normal) &&
