@@ -90,11 +90,8 @@ namespace UnityEngine
         /// </summary>
         public static T Add<T>(GameObject go, params (string path, object value)[] fields) where T : Component
         {
-            var active = go.activeSelf;
-            go.activeSelf = false;
-            var component = go.AddComponent<T>();
+            var component = (T)go.AddAsleep(typeof(T));
             foreach (var (path, value) in fields) Set(component, path, value);
-            go.activeSelf = active;
             Sync(go);
             return component;
         }

@@ -41,8 +41,6 @@ namespace UnityEngine
 
         public override string ToString() => $"{name} ({GetType().Name})";
 
-        public static T Instantiate<T>(T original) where T : Object => EngineHost.Clone(original, null, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             EngineHost.Clone(original, parent, null);
 
@@ -87,11 +85,20 @@ namespace UnityEngine
         /// </summary>
         public Component AddComponent(Type type)
         {
+            var component = AddAsleep(type);
+            EngineHost.Sync(this);
+            return component;
+        }
+
+        /// <summary>
+        /// Adds the component with the serializer's defaults and wakes nothing yet.
+        /// </summary>
+        internal Component AddAsleep(Type type)
+        {
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
             Serializer.FillDefaults(component, 0);
             components.Add(component);
-            EngineHost.Sync(this);
             return component;
         }
 
@@ -216,11 +223,7 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
 
-        public Transform parent
-        {
-            get => _parent;
-            set => SetParent(value);
-        }
+        public Transform parent => _parent;
 
         public Vector3 position
         {
