@@ -28,7 +28,6 @@ namespace Atomic.Elements
 
     public interface IAtomicEvent<T>
     {
-        void Subscribe(Action<T> action);
         void Invoke(T value);
     }
 

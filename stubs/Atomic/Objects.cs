@@ -38,11 +38,8 @@ namespace Atomic.Objects
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class IsAttribute : Attribute
     {
-        public readonly string[] Types;
-
         public IsAttribute(params string[] types)
         {
-            Types = types;
         }
     }
 }

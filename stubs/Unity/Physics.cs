@@ -35,10 +35,7 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
-        Acceleration,
         Impulse,
-        VelocityChange,
     }
 
     public static class Physics
@@ -128,17 +125,8 @@ namespace UnityEngine
         public Vector3 velocity;
 
         /// <summary>
-        /// Changes the velocity as one physics step would: an impulse by force / mass.
+        /// Changes the velocity as an impulse does: by force / mass.
         /// </summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            velocity += mode switch
-            {
-                ForceMode.Force => force / mass * Time.fixedDeltaTime,
-                ForceMode.Acceleration => force * Time.fixedDeltaTime,
-                ForceMode.Impulse => force / mass,
-                _ => force,
-            };
-        }
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
         }
 
         public float progress { get; private set; }
-        public bool isDone { get; private set; }
         public bool allowSceneActivation { get; set; } = true;
 
         internal void Advance()
@@ -29,7 +28,6 @@ namespace UnityEngine
             else if (allowSceneActivation)
             {
                 progress = 1f;
-                isDone = true;
                 SceneManagement.SceneManager.activeSceneName = _sceneName;
                 EngineHost.operations.Remove(this);
             }

@@ -61,7 +61,6 @@ namespace UnityEngine
     {
         None,
         Locked,
-        Confined,
     }
 
     public static class Cursor
@@ -81,8 +80,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine($"Debug.Log {message}");
-
         public static void LogError(object message) => Console.WriteLine($"Debug.LogError {message}");
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) =>
