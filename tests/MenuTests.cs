@@ -147,6 +147,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LoaderTimesCountTheFrameTimeNotTheFixedStep()
+        {
+            var log = new List<string>();
+            var loader = EngineHost.Add<SceneLoaderComponent>(EngineHost.Create("loader"), ("sceneName", "Kitchen"),
+                ("onFinishLoadingScene", Counted(log, "finish")), ("loadingMinimumTime", 0f), ("loadingWaitAfterComplete", 1f));
+
+            loader.SceneLoaderStartHandler();
+            EngineHost.Run(4f, 0.25f);
+            Assert.Equal(new[] { "finish" }, log);
+        }
+
+        [Fact]
         public void ProgressBarTakesItsColoursOnAwakeAndShowsOnlyBetweenItsEdges()
         {
             var (component, view) = Bar();

@@ -35,7 +35,7 @@ namespace Game.Content
         {
             base.Update();
 
-            var deltaTime = Time.fixedDeltaTime;
+            var deltaTime = Time.deltaTime;
             core.OnUpdate(deltaTime);
             view.OnUpdate(deltaTime);
         }

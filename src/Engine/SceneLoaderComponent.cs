@@ -40,7 +40,7 @@ namespace Game.Engine
 
         private float GetDeltaTime()
         {
-            return Time.fixedDeltaTime;
+            return Time.deltaTime;
         }
 
         /// <summary>
