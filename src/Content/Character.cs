@@ -1,6 +1,7 @@
 using System;
 using Atomic.Behaviours;
 using Atomic.Objects;
+using Game.Engine;
 using UnityEngine;
 
 namespace Game.Content
@@ -9,7 +10,7 @@ namespace Game.Content
     /// Awake composes all sections, so they are ready before Start.
     /// </summary>
     [DisallowMultipleComponent]
-    [Is("Character")]
+    [Is(ObjectType.Character)]
     public sealed class Character : AtomicBehaviour, IDisposable
     {
         [Section] public CharacterCore core;

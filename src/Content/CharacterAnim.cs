@@ -15,8 +15,8 @@ namespace Game.Content
         /// </summary>
         public const string IsMoving = "IsMoving";
 
-        [Get("Animator")] public Animator animator;
-        [Get("Dispatcher")] public AnimatorDispatcher dispatcher;
+        [Get(AnimatorAPI.Animator)] public Animator animator;
+        [Get(AnimatorAPI.Dispatcher)] public AnimatorDispatcher dispatcher;
 
         private CharacterCore _core;
 

@@ -13,22 +13,22 @@ namespace Game.Engine
     {
         public IAtomicVariable<float> MoveSpeed => moveSpeed;
         
-        [GetAttribute("MoveSpeed", false)]
+        [Get(MovementAPI.MoveSpeed, false)]
         [SerializeField] private AtomicVariable<float> moveSpeed = new (3.5f);
 
         public IAtomicVariable<Vector3> MoveDirection => moveDirection;
         
-        [GetAttribute("MoveDirection", false)]
+        [Get(MovementAPI.MoveDirection, false)]
         [SerializeField] private AtomicVariable<Vector3> moveDirection;
 
         public IAtomicFunction<bool> IsMoving => isMoving;
         
-        [GetAttribute("IsMoving", false)]
+        [Get(MovementAPI.IsMoving, false)]
         [SerializeField] private AtomicFunction<bool> isMoving;
 
         public AndExpression MoveCondition => moveCondition;
         
-        [GetAttribute("MoveCondition", false)]
+        [Get(MovementAPI.MoveCondition, false)]
         [SerializeField] private AndExpression moveCondition;
         
         /// <summary>

@@ -11,9 +11,9 @@ namespace Game.Engine
     public class OldKeyDirectionInputHandler : AtomicBehaviour
     {
         [SerializeField] private NavButtons navButtons;
-        [Get("InputDirectionAsVector2")]
+        [Get(InputAPI.InputDirectionAsVector2)]
         [SerializeField] private AtomicVariable<Vector2> directionAsVector2;
-        [Get("InputDirectionAsVector3")]
+        [Get(InputAPI.InputDirectionAsVector3)]
         [SerializeField] private AtomicVariable<Vector3> directionAsVector3;
         [SerializeField] private KeyCode keyCodeUp = KeyCode.W;
         [SerializeField] private KeyCode keyCodeDown = KeyCode.S;

@@ -12,9 +12,9 @@ namespace Game.Engine
         [SerializeField] private Camera mainCamera;
         [SerializeField] private LayerMask rayCastLayerMask;
         [SerializeField] private float rayCastMaxDistance = 100.0f;
-        [Get("InputLookAtPosition")]
+        [Get(InputAPI.InputLookAtPosition)]
         [SerializeField] private AtomicVariable<Vector3> inputLookAtPosition;
-        [Get("InputDirectionAsVector3")]
+        [Get(InputAPI.InputDirectionAsVector3)]
         [SerializeField] private AtomicVariable<Vector3> directionAsVector3;
         [SerializeField] private DebugComponent debugComponent;
         private Vector3 _mouseWorldPosition;

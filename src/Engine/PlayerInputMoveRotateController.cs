@@ -49,50 +49,50 @@ namespace Game.Engine
         {
             // Both inputs are looked up under the same key, InputDirectionAsVector3, so they can
             // be the same behaviour or two different ones.
-            _inputMoveDirection = AtomicExtensions.GetVariable<Vector3>(inputMoveDirection, "InputDirectionAsVector3");
+            _inputMoveDirection = inputMoveDirection.GetVariable<Vector3>(InputAPI.InputDirectionAsVector3);
             if (_inputMoveDirection == null)
             {
-                Debug.LogError($"Input Move Direction InputAPI [ {"InputDirectionAsVector3"} ] not found in [ {inputMoveDirection.GetType()}:{inputMoveDirection.name} ]");
+                Debug.LogError($"Input Move Direction InputAPI [ {InputAPI.InputDirectionAsVector3} ] not found in [ {inputMoveDirection.GetType()}:{inputMoveDirection.name} ]");
             }
 
-            _inputRotateDirection = AtomicExtensions.GetVariable<Vector3>(inputRotateDirection, "InputDirectionAsVector3");
+            _inputRotateDirection = inputRotateDirection.GetVariable<Vector3>(InputAPI.InputDirectionAsVector3);
             if (_inputRotateDirection == null)
             {
-                Debug.LogError($"Input Rotate Direction InputAPI [ {"InputDirectionAsVector3"} ] not found in [ {inputRotateDirection.GetType()}:{inputRotateDirection.name} ]");
+                Debug.LogError($"Input Rotate Direction InputAPI [ {InputAPI.InputDirectionAsVector3} ] not found in [ {inputRotateDirection.GetType()}:{inputRotateDirection.name} ]");
             }
 
             // Optional, so no error is logged when absent. When present, it receives the output's
             // position, which makes aim relative to it.
-            _inputLookAtPosition = AtomicExtensions.GetVariable<Vector3>(inputRotateDirection,  "InputLookAtPosition");
+            _inputLookAtPosition = inputRotateDirection.GetVariable<Vector3>(InputAPI.InputLookAtPosition);
 
-            _outputTransform = output.Get<Transform>("Transform");
+            _outputTransform = output.Get<Transform>(TransformAPI.Transform);
             if (_outputTransform == null)
             {
-                Debug.LogError($"Output TransformAPI [ {"Transform"} ] not found in [ {output.GetType()}:{output.name} ]");
+                Debug.LogError($"Output TransformAPI [ {TransformAPI.Transform} ] not found in [ {output.GetType()}:{output.name} ]");
             }
 
-            _outputMoveDirection = AtomicExtensions.GetVariable<Vector3>(output, "MoveDirection");
+            _outputMoveDirection = output.GetVariable<Vector3>(MovementAPI.MoveDirection);
             if (_outputMoveDirection == null)
             {
-                Debug.LogError($"Output MovementAPI [ {"MoveDirection"} ] not found in [ {output.GetType()}:{output.name} ]");
+                Debug.LogError($"Output MovementAPI [ {MovementAPI.MoveDirection} ] not found in [ {output.GetType()}:{output.name} ]");
             }
 
-            _outputMoveSpeed = AtomicExtensions.GetVariable<float>(output, "MoveSpeed");
+            _outputMoveSpeed = output.GetVariable<float>(MovementAPI.MoveSpeed);
             if (_outputMoveSpeed == null)
             {
-                Debug.LogError($"Output MovementAPI [ {"MoveSpeed"} ] not found in [ {output.GetType()}:{output.name} ]");
+                Debug.LogError($"Output MovementAPI [ {MovementAPI.MoveSpeed} ] not found in [ {output.GetType()}:{output.name} ]");
             }
 
-            _outputRotationSpeed = AtomicExtensions.GetVariable<float>(output, "RotationSpeed");
+            _outputRotationSpeed = output.GetVariable<float>(RotationAPI.RotationSpeed);
             if (_outputRotationSpeed == null)
             {
-                Debug.LogError($"Output RotationAPI [ {"RotationSpeed"} ] not found in [ {output.GetType()}:{output.name} ]");
+                Debug.LogError($"Output RotationAPI [ {RotationAPI.RotationSpeed} ] not found in [ {output.GetType()}:{output.name} ]");
             }
 
-            _outputRotationDirection = AtomicExtensions.GetVariable<Vector3>(output, "RotationDirection");
+            _outputRotationDirection = output.GetVariable<Vector3>(RotationAPI.RotationDirection);
             if (_outputRotationDirection == null)
             {
-                Debug.LogError($"Output RotationAPI [ {"RotationDirection"} ] not found in [ {output.GetType()}:{output.name} ]");
+                Debug.LogError($"Output RotationAPI [ {RotationAPI.RotationDirection} ] not found in [ {output.GetType()}:{output.name} ]");
             }
         }
 

@@ -13,22 +13,22 @@ namespace Game.Engine
     {
         public IAtomicVariable<float> RotationSpeed => rotationSpeed;
         
-        [GetAttribute("RotationSpeed", false)]
+        [Get(RotationAPI.RotationSpeed, false)]
         [SerializeField] private AtomicVariable<float> rotationSpeed = new (12);
 
         public IAtomicVariable<Vector3> RotationDirection => rotationDirection;
         
-        [GetAttribute("RotationDirection", false)]
+        [Get(RotationAPI.RotationDirection, false)]
         [SerializeField] private AtomicVariable<Vector3> rotationDirection;
 
         public IAtomicFunction<bool> IsRotating => isRotating;
         
-        [GetAttribute("IsRotating", false)]
+        [Get(RotationAPI.IsRotating, false)]
         [SerializeField] private AtomicFunction<bool> isRotating;
 
         public AndExpression RotationCondition => rotationCondition;
         
-        [GetAttribute("RotationCondition", false)]
+        [Get(RotationAPI.RotationCondition, false)]
         [SerializeField] private AndExpression rotationCondition;
         
         /// <summary>

@@ -14,22 +14,22 @@ namespace Game.Engine
     {
         public Transform Transform => transform;
 
-        [GetAttribute("Transform", false)]
+        [Get(TransformAPI.Transform, false)]
         [SerializeField] private Transform transform;
 
         public IAtomicFunction<Vector3> Position => position;
         
-        [GetAttribute("Position", false)]
+        [Get(TransformAPI.Position, false)]
         [SerializeField] private AtomicFunction<Vector3> position;
 
         public IAtomicFunction<Quaternion> Rotation => rotation;
         
-        [GetAttribute("Rotation", false)]
+        [Get(TransformAPI.Rotation, false)]
         [SerializeField] private AtomicFunction<Quaternion> rotation;
 
         public AtomicFunction<Vector3> Forward => forward;
         
-        [GetAttribute("Forward", false)]
+        [Get(TransformAPI.Forward, false)]
         [SerializeField] private AtomicFunction<Vector3> forward;
 
         /// <summary>
