@@ -53,13 +53,7 @@ namespace Game.Content
         [CanBeNull]
         public virtual IPickupItemObject GetPickupItemObject()
         {
-            var componentPickup = GetComponentInChildren<IPickupItemObject>();
-            if (componentPickup != null)
-            {
-                return componentPickup;
-            }
-
-            return null;
+            return GetComponentInChildren<IPickupItemObject>();
         }
         public virtual void RemovedPickupItemObject()
         {

@@ -10,8 +10,7 @@ namespace Game.Engine
         /// </summary>
         public static Vector3 InputRotate(Vector3 input, Vector3 euler)
         {
-            var result = Matrix4x4.Rotate(Quaternion.Euler(euler)).MultiplyPoint3x4(input);
-            return result;
+            return Matrix4x4.Rotate(Quaternion.Euler(euler)).MultiplyPoint3x4(input);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Game.Engine
             _progressVolume = value;
             // Hidden at exactly 0 and at 1 or above, so it shows only mid-progress. The fill is
             // still written while hidden.
-            var progressBarVisible = (_progressVolume > 0.0f && _progressVolume < 1.0);
+            var progressBarVisible = _progressVolume > 0.0f && _progressVolume < 1.0f;
             progressBar.gameObject.SetActive(progressBarVisible);
             progressBar.progressImage.fillAmount = _progressVolume;
         }

@@ -42,9 +42,7 @@ namespace Game.Engine
             // target.
             var t = _rotateSpeed.Value * deltaTime;
 
-            var newRotation = Quaternion.Slerp(_rotateRotation.Value, toRotation, t);
-
-            _rotateRotation.Value = newRotation;
+            _rotateRotation.Value = Quaternion.Slerp(_rotateRotation.Value, toRotation, t);
         }
     }
 }

@@ -56,13 +56,13 @@ namespace Game.Content.Scripts.Client
         /// Only one character is ever created; later calls reuse it and ignore the given spawn
         /// point.
         /// </summary>
-        private void TryCharacterInstantiate(Transform transform)
+        private void TryCharacterInstantiate(Transform spawnPoint)
         {
             if (characterInstance != null)
             {
                 return;
             }
-            characterInstance = Instantiate(characterPrefab, transform.position, transform.rotation);
+            characterInstance = Instantiate(characterPrefab, spawnPoint.position, spawnPoint.rotation);
         }
 
         public void ClientActivate()
